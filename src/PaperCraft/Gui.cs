@@ -231,6 +231,7 @@ namespace PaperCraft
 		
 		void OnGUI () 
 		{
+			winRect = GUILayout.Window(0, winRect, TheWindow, "Turns");
 			if(waypointNode){
 				waypointButtonImg.enabled = true;
 				Vector3 screenPos = Camera.main.WorldToScreenPoint (waypointNode.position);
@@ -432,9 +433,6 @@ namespace PaperCraft
 		public void SetAirfieldButtons(GameObject _targetBase){
 			string unitKey;
 			foreach (string key in game.unitCost.Keys){
-				// unitKey is declared outside the loop, and the listener below captures it rather
-				// than _btnUnit. Every listener therefore sees whatever unitKey holds when it is
-				// clicked, which is the last key the loop visited.
 				unitKey = key;
 				if (airfieldButtons.ContainsKey(unitKey) && buyButtonsAirfieldPanels.ContainsKey(unitKey)) {
 					string _btnUnit = unitKey;
@@ -445,7 +443,7 @@ namespace PaperCraft
 					buyButtonsAirfieldPanels[_btnUnit].GetComponent<Button>().interactable = game.unitCost[_btnUnit] <= game.moneyPlayer[game.playerTeam];
 					btn.onClick.RemoveAllListeners();
 					btn.onClick.AddListener(() => {
-						game.BuyAirStrikeButtonClickEvent(unitKey, game.playerTeam, OnBuyEvent); 
+						game.BuyAirStrikeButtonClickEvent(_btnUnit, game.playerTeam, OnBuyEvent); 
 					});
 					buttonAirstrikeButton.interactable = game.airStrike[game.playerTeam] > 0 && game.moves == 3;
 				}
