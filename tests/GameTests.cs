@@ -93,7 +93,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void BuyCalloutIsClosedWhenMoneyIsShortNoNormalTileIsFreeOrTheArmyIsFull(){
+	public void BuyCalloutsCloseWhenMoneyIsShortNoNormalTileIsFreeOrTheArmyIsFull(){
 		Battle();
 		Button soldier = gui.buyButtonsUnitsButtons["soldier"];
 		int money = game.moneyPlayer[game.playerTeam];
@@ -110,9 +110,13 @@ public class GameTests {
 		game.myCommandBase.transform.position = Vector3.zero;
 		gui.SetBuyPanel(true);
 
-		for(int i = 0; i < 5; i++){ soldier.Click(); }
+		gui.SetNavalPanel(true);
+		Button ship = gui.buyButtonsNavalButtons["ship"];
+		for(int i = 0; i < 4; i++){ soldier.Click(); }
+		ship.Click();
 		Assert.Equal("5/5", gui.textUnitCount.text);
 		Assert.False(soldier.interactable);
+		Assert.False(ship.interactable);
 	}
 
 	[Fact]

@@ -374,6 +374,8 @@ namespace PaperCraft
 			switch (_type) {
 			case "unit":
 				SetBuyButtons(game.myCommandBase);
+				// An open naval callout is refreshed too, so a ship cannot be bought past the 5-unit cap.
+				if(navalPanelObj && navalPanelObj.activeSelf) SetNavalButtons(game.myNavalYard);
 				break;
 			case "airstrike":
 				// The counter label shows the remaining airstrikes as "X" plus the count, e.g.
