@@ -364,9 +364,9 @@ namespace PaperCraft
 		/// The arguments are x, y, width and height, not two corners. They are passed straight to
 		/// the Rect constructor.
 		/// </summary>
-		bool RectContainsCursor(float x1, float y1, float x2, float y2)
+		bool RectContainsCursor(float x, float y, float width, float height)
 		{
-			return new Rect (x1, y1, x2, y2).Contains(VirtualCursor.GetPosition());
+			return new Rect (x, y, width, height).Contains(VirtualCursor.GetPosition());
 		}
 
 
