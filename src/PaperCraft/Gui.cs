@@ -433,11 +433,9 @@ namespace PaperCraft
 		}
 		
 		public void SetAirfieldButtons(GameObject _targetBase){
-			string unitKey;
 			foreach (string key in game.unitCost.Keys){
-				unitKey = key;
-				if (airfieldButtons.ContainsKey(unitKey) && buyButtonsAirfieldPanels.ContainsKey(unitKey)) {
-					string _btnUnit = unitKey;
+				if (airfieldButtons.ContainsKey(key) && buyButtonsAirfieldPanels.ContainsKey(key)) {
+					string _btnUnit = key;
 					
 					Button btn = buyButtonsAirfieldPanels[_btnUnit].GetComponent<Button>();
 					airfieldButtons[_btnUnit].transform.FindChild("Text").GetComponent<Text>().text = "X"+game.airStrike[game.playerTeam].ToString();
